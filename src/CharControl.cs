@@ -65,6 +65,7 @@ public class CharControl : MonoBehaviour {
 		 rb = GetComponent<Rigidbody>();
         animator = GetComponent<Animator>();
 		sound = FindObjectOfType<SoundManager>();
+		facing = transform;
 
 		animator.speed=2;
 		currentHealth=startingHealth;
@@ -102,8 +103,7 @@ public class CharControl : MonoBehaviour {
 					attackAlter = !attackAlter;
 					animator.SetTrigger("AttackTrigger");
 					rb.velocity = Vector3.zero;
-					// Uses facing, which is only assigned at the end of Update, so the first frame
-					// cannot shoot before it is set.
+					// facing is set in Start, so a shot on the first frame has it too.
 					Proyectil nueva = Instantiate(proyectil, (facing.localPosition + new Vector3(0.0f,2.0f,0.0f)), Quaternion.identity);
 					nueva.GetComponent<Rigidbody>().velocity = transform.forward * 30;
 					// The upward impulse of 5 gives the projectile an arc on top of its forward

@@ -13,8 +13,8 @@ public class enemyLife : MonoBehaviour
     GameObject player;
     public float hpAltura = 5f;
 
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs when the bar is made, before Warrior1 can call SetLife on it
+    void Awake()
     {
         //Buscamos objetos de tipo camara y el componente slider
         cam = FindObjectOfType<Camera>().GetComponent<Camera>();
