@@ -115,7 +115,9 @@ public class Warrior1 : MonoBehaviour {
 
     public void enemyDead()
     {
-        myLifeBar.setDestroy();
+        // An enemy that dies asleep, in the kill zone, has no life bar yet.
+        if (myLifeBar != null)
+            myLifeBar.setDestroy();
         sound.EnemyDie();
 
         //Indicamos a todas las instancias del juego que el enemigo ha muerto
