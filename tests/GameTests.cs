@@ -329,8 +329,9 @@ public class GameTests
 		Run("hit Player Goal");
 		Assert.False(camera.enabled);
 		Assert.True(Cursor.visible);
+		Run("wait 0.1");
 		Assert.Contains("sound: winMusic (volume 0.5)", console.ToString());
-		Run("wait 0.1", "ui goToMenu");
+		Run("ui goToMenu");
 		Assert.NotNull(Find<menuOp>());
 	}
 
