@@ -24,8 +24,8 @@ namespace UnityEngine
 		{
 			if (!scene.Contains(g))
 				scene.Add(g);
-			foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().ToArray())
-				if (g.activeSelf)
+			if (g.activeSelf)
+				foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().ToArray())
 					m.Call("Awake");
 		}
 
