@@ -18,12 +18,10 @@ namespace UnityEngine
 		public static GameObject[] Live() => scene.Where(g => g.activeSelf).ToArray();
 
 		/// <summary>
-		/// Puts a new object in the scene and calls Awake on its MonoBehaviours when it is active.
+		/// Calls Awake on a new object's MonoBehaviours when it is active.
 		/// </summary>
-		internal static void Enter(GameObject g)
+		internal static void Awake(GameObject g)
 		{
-			if (!scene.Contains(g))
-				scene.Add(g);
 			if (g.activeSelf)
 				foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().ToArray())
 					m.Call("Awake");
@@ -154,7 +152,7 @@ namespace UnityEngine.SceneManagement
 			Engine.destroys.Clear();
 			scenes[sceneName]();
 			foreach (GameObject g in Engine.scene.ToArray())
-				Engine.Enter(g);
+				Engine.Awake(g);
 		}
 	}
 }

@@ -28,7 +28,7 @@ namespace UnityEngine
 		{
 			var part = original as Component;
 			GameObject source = part?.gameObject ?? original as GameObject;
-			var clone = new GameObject(source.name + "(Clone)", true) { tag = source.tag };
+			var clone = new GameObject(source.name + "(Clone)") { tag = source.tag };
 			clone.transform.position = position;
 			clone.transform.rotation = rotation;
 			foreach (Component c in source.components)
@@ -39,7 +39,7 @@ namespace UnityEngine
 					m.started = false;
 				clone.components.Add(copy);
 			}
-			Engine.Enter(clone);
+			Engine.Awake(clone);
 			return (T)(part == null ? clone : (Object)clone.components[source.components.IndexOf(part)]);
 		}
 
