@@ -83,7 +83,8 @@ public static class Host
 	static float Number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
 
 	static GameObject Named(string name) =>
-		Engine.Live().FirstOrDefault(g => g.name == name) ?? throw new ArgumentException("no active object named " + name);
+		Engine.Live().FirstOrDefault(g => g.name == name && g.GetComponent<Collider>() != null)
+			?? throw new ArgumentException("no active object with a collider named " + name);
 
 	/// <summary>
 	/// Both get OnTriggerEnter with the other's collider when either is a trigger, else OnCollisionEnter.

@@ -53,7 +53,7 @@ public class GameTests
 	[Fact]
 	public void StartGameLoadsTheLevelWithItsPlayer()
 	{
-		Run("ui startGame", "wait 0.1");
+		Level();
 		Assert.Contains("scene: game", console.ToString());
 		Assert.Equal(Host.PlayerStart, GameObject.FindGameObjectWithTag("Player").transform.position);
 	}
