@@ -13,6 +13,7 @@ public class Warrior1 : MonoBehaviour {
     public int maximumHp;
     SoundManager sound;
     bool gamePaused = false;
+    bool dead = false;
 
     public void OnPauseGame()
     {
@@ -115,6 +116,11 @@ public class Warrior1 : MonoBehaviour {
 
     public void enemyDead()
     {
+        // A further hit or the kill zone can reach the enemy again before Destroy takes effect;
+        // it dies, and is counted, only once.
+        if (dead)
+            return;
+        dead = true;
         // An enemy that dies asleep, in the kill zone, has no life bar yet.
         if (myLifeBar != null)
             myLifeBar.setDestroy();
