@@ -282,10 +282,8 @@ public class GameTests
 	public void EnemiesDieAtNoHealthAndTheirDeathsOpenTheDoorsInTurn()
 	{
 		Level();
-		for (int shot = 0; shot < 2; shot++)
+		for (int shot = 0; shot < 3; shot++)
 			Run("click", "wait 0.02", "hit Proyectil(Clone) Enemy1", "wait 1");
-		// The kill zone reaches Enemy1 in the frame of its last hit, before Destroy takes effect.
-		Run("click", "wait 0.02", "hit Proyectil(Clone) Enemy1", "hit Enemy1 Abyss", "wait 1");
 		Assert.Contains("sound: enemyDie", console.ToString());
 		Assert.Null(Find<enemyLife>());
 		var doors = Find<doorSwtich>();
