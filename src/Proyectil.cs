@@ -10,7 +10,7 @@ public class Proyectil : MonoBehaviour
 
     void Start()
     {
-        Invoke("selfDestrou", 5.0f);
+        Invoke("selfDestroy", 5.0f);
     }
 
     // Update is called once per frame
@@ -19,7 +19,7 @@ public class Proyectil : MonoBehaviour
        
     }
 
-    void selfDestrou()
+    void selfDestroy()
     {
         Destroy(this.gameObject);
     }
