@@ -5,9 +5,9 @@ public static class hasComponent
     /// <summary>
     /// Extension-style helper; true when the object carries a component of type T.
     /// </summary>
-    public static bool HasComponent<T>(this GameObject flag) where T : Component
+    public static bool HasComponent<T>(this GameObject gameObject) where T : Component
     {
-        return flag.GetComponent<T>() != null;
+        return gameObject.GetComponent<T>() != null;
     }
 }
 
