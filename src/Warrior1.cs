@@ -75,7 +75,7 @@ public class Warrior1 : MonoBehaviour {
 
                 // The shot spawns 2 units above the pivot and, after LookAt, flies at 60 units per
                 // second toward the player.
-                GameObject newObject = (GameObject)Instantiate(disparo, transform.position + new Vector3(0f, 2f, 0f), Quaternion.identity); //We recive the object to aces to the Rigidbody
+                GameObject newObject = Instantiate(disparo, transform.position + new Vector3(0f, 2f, 0f), Quaternion.identity); //We recive the object to aces to the Rigidbody
                 newObject.GetComponent<Rigidbody>().velocity = transform.forward * 60;
                 newObject.GetComponent<Rigidbody>().AddForce(5.0f, 5.0f, 5.0f, ForceMode.Acceleration); //We set the shot speed
                 sound.EnemyShot();
