@@ -26,7 +26,7 @@ public class Cylinder : MonoBehaviour
         }
         else
         {
-            transform.Rotate(new Vector3(0,1,0)*50*Time.deltaTime);
+            transform.Rotate(Vector3.up*50*Time.deltaTime);
         }
     }
 

@@ -104,7 +104,7 @@ public class Warrior1 : MonoBehaviour {
         // callers.
         if (!triggered)
         {
-            GameObject auxLifeBar = (GameObject)Instantiate(enemyBars, new Vector3(0, 0, 0), Quaternion.identity);
+            GameObject auxLifeBar = Instantiate(enemyBars, Vector3.zero, Quaternion.identity);
             // Passing false keeps the bar's local layout under the canvas.
             auxLifeBar.transform.SetParent(FindObjectOfType<GameUi>().gameObject.transform, false); //Set the canvas as parent
             myLifeBar = auxLifeBar.GetComponent<enemyLife>();
