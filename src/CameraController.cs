@@ -35,7 +35,6 @@ public class CameraController : MonoBehaviour {
 			offset = Quaternion.AngleAxis(Input.GetAxis("Mouse X") * turnSpeed, Vector3.up) * offset;
     		transform.position = cameraTarget.transform.position + offset;
 			transform.LookAt(cameraTarget.transform.position);
-			transform.LookAt(cameraTarget.transform.position);
 		}
 	}
 }
