@@ -26,10 +26,6 @@ public class Proyectil : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
 	{
-		if(collision.gameObject.tag == "Player")
-        {
-            CharControl ch = collision.gameObject.GetComponent<CharControl>();
-        }
         if (collision.gameObject.tag == "Enemy"){
             Instantiate(Hit, this.transform.position, Quaternion.identity);
             // Requires an Enemy component on anything tagged Enemy.
