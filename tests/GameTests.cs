@@ -1,4 +1,4 @@
-// Each job of the game, run through the example's own scenes: host events in, frames run, objects read.
+// Each part of the game, run through the example's own scenes: host events in, frames run, objects read.
 using System.IO;
 using System.Linq;
 using UnityEngine;
